@@ -14,7 +14,7 @@ namespace UnityEngine {
 		}
 
 		public static Object[] FindObjectsOfType(Type type) {
-			var found = Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
+			var found = Engine.Active<Component>().Where(type.IsInstanceOfType).ToArray();
 			var typed = Array.CreateInstance(type, found.Length);
 			Array.Copy(found, typed, found.Length);
 			return (Object[])typed;
@@ -149,7 +149,7 @@ namespace UnityEngine {
 
 		public static void Frame() {
 			Time.time += Time.deltaTime;
-			var fresh = Live(false).Where(b => !b.awake).ToList();
+			var fresh = Active<MonoBehaviour>().Where(b => !b.awake).ToList();
 			foreach (var b in fresh) {
 				b.awake = true;
 				b.Send("Awake");
@@ -192,12 +192,12 @@ namespace UnityEngine {
 			for (var t = g.transform; t != null; t = t.parent) yield return t.gameObject;
 		}
 
-		static List<MonoBehaviour> Live(bool awake = true) {
-			return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.awake || !awake).ToList();
+		internal static List<T> Active<T>() {
+			return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
 		}
 
 		static void Send(string method) {
-			foreach (var b in Live()) if (b.gameObject.activeInHierarchy) b.Send(method);
+			foreach (var b in Active<MonoBehaviour>()) if (b.awake && b.gameObject.activeInHierarchy) b.Send(method);
 		}
 
 		static void Send(Component to, string method, params object[] args) {
@@ -205,7 +205,7 @@ namespace UnityEngine {
 		}
 
 		static void Triggers() {
-			var all = Physics.Colliders();
+			var all = Active<Collider>();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++) {
 				for (int j = i + 1; j < all.Count; j++) {
@@ -226,7 +226,7 @@ namespace UnityEngine {
 			var cam = Camera.main;
 			if (cam == null) return;
 			var p = cam.ScreenToWorldPoint(Input.mousePosition);
-			var over = Physics.Colliders().Where(c => Math.Abs(p.x - c.transform.position.x) <= c.size.x / 2 && Math.Abs(p.y - c.transform.position.y) <= c.size.y / 2)
+			var over = Active<Collider>().Where(c => Math.Abs(p.x - c.transform.position.x) <= c.size.x / 2 && Math.Abs(p.y - c.transform.position.y) <= c.size.y / 2)
 				.OrderBy(c => c.transform.position.z - c.size.z / 2).FirstOrDefault();
 			if (over != hovered) {
 				if (hovered != null) Send(hovered, "OnMouseExit");

@@ -15,7 +15,7 @@ namespace UnityEngine {
 		public void Move(Vector3 motion) {
 			var from = transform.position;
 			transform.position = from + motion;
-			if (Physics.Colliders().Any(c => c != this && !c.isTrigger && Physics.Overlap(this, c))) transform.position = from;
+			if (Engine.Active<Collider>().Any(c => c != this && !c.isTrigger && Physics.Overlap(this, c))) transform.position = from;
 		}
 	}
 
@@ -36,10 +36,6 @@ namespace UnityEngine {
 	public struct RaycastHit2D {}
 
 	public static class Physics {
-		internal static List<Collider> Colliders() {
-			return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).ToList();
-		}
-
 		internal static bool Overlap(Collider a, Collider b) {
 			for (int k = 0; k < 3; k++) {
 				if (Math.Abs(a.transform.position[k] - b.transform.position[k]) >= (a.size[k] + b.size[k]) / 2) return false;
@@ -50,7 +46,7 @@ namespace UnityEngine {
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) {
 			hit = new RaycastHit();
 			float nearest = maxDistance;
-			foreach (var c in Colliders().Where(c => !c.isTrigger)) {
+			foreach (var c in Engine.Active<Collider>().Where(c => !c.isTrigger)) {
 				float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
 				int face = 0;
 				for (int k = 0; k < 3; k++) {
@@ -78,7 +74,7 @@ namespace UnityEngine {
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius) {
-			return Colliders().Where(c => {
+			return Engine.Active<Collider>().Where(c => {
 				var box = c.transform.position;
 				var closest = new Vector3(Math.Clamp(position.x, box.x - c.size.x / 2, box.x + c.size.x / 2), Math.Clamp(position.y, box.y - c.size.y / 2, box.y + c.size.y / 2), Math.Clamp(position.z, box.z - c.size.z / 2, box.z + c.size.z / 2));
 				return (closest - position).magnitude <= radius;
